@@ -112,8 +112,8 @@ namespace Kline
             LoadBarWidth();
         }
         /// <summary>
-        /// Writes a config root with one Kline element whose value attribute is 4, the same as the
-        /// default width; failures are passed to Util.Log and not rethrown.
+        /// Writes config/Kline/Kline, the path LoadBarWidth reads, with a value attribute of 4, the
+        /// same as the default width; failures are passed to Util.Log and not rethrown.
         /// </summary>
         private static void GenerateXMLFile(string xmlFilePath)
         {
@@ -125,7 +125,9 @@ namespace Kline
                 //3. 创建一个存储配置项信息的节点
                 XmlElement Kline_Node = xmlDoc.CreateElement("Kline");//key节点  
                 Kline_Node.SetAttribute("value", "4");
-                configElement.AppendChild(Kline_Node);
+                XmlElement sectionElement = xmlDoc.CreateElement("Kline");
+                configElement.AppendChild(sectionElement);
+                sectionElement.AppendChild(Kline_Node);
                 //四、保存XML文件  
                 xmlDoc.Save(xmlFilePath);
             }
