@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using Kline;
+using Xunit;
+
+namespace Kline.Tests
+{
+    // The settings file is shared by every GraphParam, so these tests never run in parallel.
+    [Collection("settings file")]
+    public class GraphParamTests : IDisposable
+    {
+        // The path GraphParam builds; on Linux the backslashes are part of one file name.
+        private static readonly string SettingsPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "Plugins\\Kline\\setting\\ServerInfo.xml";
+
+        public GraphParamTests()
+        {
+            File.Delete(SettingsPath);
+        }
+
+        public void Dispose()
+        {
+            File.Delete(SettingsPath);
+        }
+
+        [Fact]
+        public void Job1And6_MissingFileIsCreatedWithWidth4_AndZoomedWidthIsReadBack()
+        {
+            GraphParam param = new GraphParam();
+            Assert.Equal(4, param.SingleBarWidth);
+            Assert.True(File.Exists(SettingsPath));
+            Assert.Equal(4, new GraphParam().SingleBarWidth);
+
+            param.SingleBarWidth = 9;
+            param.ModifyBarWidth();
+
+            Assert.Equal(9, new GraphParam().SingleBarWidth);
+        }
+
+        [Fact]
+        public void LoadBarWidth_LastValidNodeWins_BadNodesAreOnlyLogged()
+        {
+            File.WriteAllText(SettingsPath,
+                "<config><Kline><Kline value=\"7\" /><Kline value=\"12\" /><Kline value=\"wide\" /><Kline /></Kline></config>");
+
+            Assert.Equal(12, new GraphParam().SingleBarWidth);
+        }
+
+        [Fact]
+        public void ModifyBarWidth_WithoutFile_WritesNothing()
+        {
+            GraphParam param = new GraphParam();
+            File.Delete(SettingsPath);
+            param.SingleBarWidth = 10;
+
+            param.ModifyBarWidth();
+
+            Assert.False(File.Exists(SettingsPath));
+        }
+    }
+}
