@@ -78,8 +78,7 @@ namespace Kline
         }
 
         /// <summary>
-        /// The rows selected come from the fixed query text; newCodeInfo is only stored in
-        /// CodeInfo.
+        /// Selects the rows of newCodeInfo's code and stores newCodeInfo in CodeInfo.
         /// </summary>
         public void GetData(CodeInfo newCodeInfo)
         {           
@@ -91,14 +90,26 @@ namespace Kline
             SQLiteConnectionStringBuilder sb = new SQLiteConnectionStringBuilder();
             // The database file sits in a setting folder under the application base directory; the
             // shared conn is opened here and closed as soon as the table is filled, so the loop
-            // works on the in-memory DataTable.
+            // works on the in-memory DataTable; a failed read closes it too and ends IsGettingData.
             sb.DataSource = AppDomain.CurrentDomain.BaseDirectory+ "setting\\HQData.db";
             conn.ConnectionString = sb.ToString();
-            conn.Open();
-            String sql = "select * from Futures2011 where CName='ru1105' or CName='ru1110' or CName='ru1109'";
+            String sql = "select * from Futures2011 where CName=@CName";
            
-            DataTable Result = ExecuteDataTable(sql, null);
-            conn.Close();
+            DataTable Result;
+            try
+            {
+                conn.Open();
+                Result = ExecuteDataTable(sql, new SQLiteParameter[] { new SQLiteParameter("@CName", newCodeInfo.Code) });
+            }
+            catch
+            {
+                this.isGettingData = false;
+                throw;
+            }
+            finally
+            {
+                conn.Close();
+            }
             // Clear runs only after the read succeeds, so an exception from the query leaves the
             // old bars in place.
             Clear();
@@ -223,10 +234,10 @@ namespace Kline
         private DataTable ExecuteDataTable(string sql, SQLiteParameter[] parameters)
         {
             DataTable data = new DataTable();
-            SQLiteCommand command = new SQLiteCommand(sql, conn);
+            using SQLiteCommand command = new SQLiteCommand(sql, conn);
             if (parameters != null)
                 command.Parameters.AddRange(parameters);
-            SQLiteDataAdapter adapter = new SQLiteDataAdapter(command);
+            using SQLiteDataAdapter adapter = new SQLiteDataAdapter(command);
             adapter.Fill(data);
             return data;
         }

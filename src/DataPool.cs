@@ -1,7 +1,7 @@
 /*
  * Keeps the chart's bar series: a list of Klinedata pairs, one per CodeInfo, plus a current
  * dataCollection that codes seen for the first time are attached to. RequestDataFromServer starts
- * a fresh collection and asks the window for snapshot updates and about 400 days of daily bars.
+ * a fresh collection for the requested code and asks the window for snapshot updates and about 400 days of daily bars.
  * History packets go to OnReceiveKLineCallBack and live quotes to
  * OnReceiveSnapShotOrUpdateCallBack; each either updates the series already registered for that
  * code or inserts into the current collection and registers it. Readers get sorted copies, newest
@@ -45,9 +45,11 @@ namespace Kline
         public void RequestDataFromServer(CodeInfo codeInfo)
         {
             // Replacing dataCollection means the next callback for an unregistered code fills this
-            // new collection, while series already registered keep their own collections.
+            // new collection; the requested code's old series is dropped so that its bars arrive
+            // there afresh, while other registered series keep their own collections.
             lock (lockObject)
             {
+                dataCollectionlist.RemoveAll(k => k.CodeInfo == codeInfo);
                 DateTime thistime;
                 DateTime endtime;
 

@@ -896,7 +896,7 @@ namespace Kline
                             writeableBitmap.DrawLine(0, (int)height1, (int)realCandleGrid.ActualWidth, (int)height1, gray);
                             writeableBitmap.DrawLine(0, (int)height2, (int)realCandleGrid.ActualWidth, (int)height2, gray);
                             // For each i from 1 up to the window length minus one, compares
-                            // records i and i - 1 of the full list by year, then by month, and on
+                            // records i and i - 1 of the visible window by year, then by month, and on
                             // a change draws a full-height gray line at width - i * BarTotalWdith.
                             for (int i = 1; i < toSortList.Count; i++)
                             {
@@ -904,13 +904,13 @@ namespace Kline
 
                                 if (toSortList.Count > 1)
                                 {
-                                    if (dataList[i].Time.Year != dataList[i - 1].Time.Year)
+                                    if (toSortList[i].Time.Year != toSortList[i - 1].Time.Year)
                                     {
                                         writeableBitmap.DrawLine((int)(realCandleGrid.ActualWidth - i * pWidth), 0, (int)(realCandleGrid.ActualWidth - i * pWidth), (int)(realCandleGrid.ActualHeight - 1), gray);
                                     }
                                     else
                                     {
-                                        if (dataList[i].Time.Month != dataList[i - 1].Time.Month)
+                                        if (toSortList[i].Time.Month != toSortList[i - 1].Time.Month)
                                         {
                                             writeableBitmap.DrawLine((int)(realCandleGrid.ActualWidth - i * pWidth), 0, (int)(realCandleGrid.ActualWidth - i * pWidth), (int)(realCandleGrid.ActualHeight - 1), gray);
                                         }
@@ -1138,9 +1138,9 @@ namespace Kline
          
 
             minP = dataList3[dataList3.Count -1].PostionCnt;
-            // A top position count of 0 sets the vertical step to 0, so every position point lies
-            // on the bottom row.
-            if (maxP==0)
+            // A top position count of 0, or one equal to the lowest, sets the vertical step to 0,
+            // so every position point lies on the bottom row.
+            if (maxP==0 || maxP==minP)
             {
                 PositongapHeigth = 0;
             }
@@ -1196,13 +1196,13 @@ namespace Kline
 
                             if (toSortList.Count > 1)
                             {
-                                if (dataList[i].Time.Year != dataList[i-1].Time.Year)
+                                if (toSortList[i].Time.Year != toSortList[i-1].Time.Year)
                                 {
                                     writeableBitmap.DrawLine((int)(realCandleGrid.ActualWidth - i * pWidth), 0, (int)(realCandleGrid.ActualWidth - i * pWidth), (int)(realCandleGrid.ActualHeight), gray);
                                 }
                                 else
                                 {
-                                    if (dataList[i].Time.Month != dataList[i - 1].Time.Month)
+                                    if (toSortList[i].Time.Month != toSortList[i - 1].Time.Month)
                                     {
                                         writeableBitmap.DrawLine((int)(realCandleGrid.ActualWidth - i * pWidth), 0, (int)(realCandleGrid.ActualWidth - i * pWidth), (int)(realCandleGrid.ActualHeight), gray);
                                     }

@@ -45,23 +45,23 @@ namespace Kline
 
         private double gap;
         /// <summary>
-        /// Space between candles; changing it also notifies BarTotalWdith.
+        /// Space between candles; changing it also notifies BarTotalWdith and Offset.
         /// </summary>
         public double Gap
         {
             get { return gap; }
-            set { gap = value; OnPropertyChanged("Gap"); OnPropertyChanged("BarTotalWdith"); }
+            set { gap = value; OnPropertyChanged("Gap"); OnPropertyChanged("BarTotalWdith"); OnPropertyChanged("Offset"); }
         }
 
         private double singleBarWidth;
         /// <summary>
         /// Candle body width, read from the settings file at construction; changing it also
-        /// notifies BarTotalWdith.
+        /// notifies BarTotalWdith and Offset.
         /// </summary>
         public double SingleBarWidth
         {
             get { return singleBarWidth; }
-            set { singleBarWidth = value; OnPropertyChanged("SingleBarWidth"); OnPropertyChanged("BarTotalWdith"); }
+            set { singleBarWidth = value; OnPropertyChanged("SingleBarWidth"); OnPropertyChanged("BarTotalWdith"); OnPropertyChanged("Offset"); }
         }
 
         /// <summary>

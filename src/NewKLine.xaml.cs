@@ -381,6 +381,7 @@ namespace Kline
                 this.timeImageWritableBitmap = BitmapFactory.New((int)this.timeGridOuter.ActualWidth, (int)this.timeGridOuter.ActualHeight);
                 this.timeGridImage.Source = this.timeImageWritableBitmap;
             }
+            bool locked = false;
             try
             {
                 //强制清空图表
@@ -392,17 +393,16 @@ namespace Kline
                 // show.
                 int maxCandleStickCount = this.graphParam.GetMaxCandleCount( this.candleStickGraph.realCandleImage.ActualWidth);
                 timeImageWritableBitmap.Lock();
+                locked = true;
                 timeImageWritableBitmap.DrawLine(53, 0, (int)this.timeGridOuter.ActualWidth, 0, gray);
 
                 int lastMonth = -1;
                 int lastYear = -1;
                 int count;
                 count = 0;
-               // Every pooled label is hidden first, so only those reused in this pass show again;
-               // the hiding is skipped when the list is empty.
+               // Every pooled label is hidden first, so only those reused in this pass show again.
                foreach(System.Windows.Controls.TextBlock ts in timeTextBlockList)
                 {
-                    if(totalCount!=0)
                     ts.Visibility = Visibility.Hidden;
                 }
 
@@ -486,8 +486,9 @@ namespace Kline
 
             }
             // Unlock runs after the catch, so an exception inside the loop doesn't leave the
-            // bitmap locked.
-            timeImageWritableBitmap.Unlock();
+            // bitmap locked; a bitmap that was never locked, or is missing, is not unlocked.
+            if (locked)
+                timeImageWritableBitmap.Unlock();
             
         }
 
@@ -550,11 +551,11 @@ namespace Kline
             //已经到了当前显示的左侧
             int maxCandleStickCount = this.graphParam.GetMaxCandleCount( this.candleStickGraph.realCandleImage.ActualWidth);
             bool bSilent = true;
-            // The window shifts only once currentIndex reaches RightStartIndex +
-            // maxCandleStickCount + 1, and is then placed so currentIndex is the leftmost bar
-            // shown. With RightStartIndex 0 and 100 bars fitting, reaching 101 sets
-            // RightStartIndex to 2, showing indices 2 to 101.
-            if (currentIndex >= this.graphParam.RightStartIndex + maxCandleStickCount + 1)
+            // The window shifts once currentIndex reaches RightStartIndex + maxCandleStickCount,
+            // one past the leftmost bar shown, and is then placed so currentIndex is the leftmost
+            // bar shown. With RightStartIndex 0 and 100 bars fitting, reaching 100 sets
+            // RightStartIndex to 1, showing indices 1 to 100.
+            if (currentIndex >= this.graphParam.RightStartIndex + maxCandleStickCount)
             {
                 this.graphParam.RightStartIndex = currentIndex - maxCandleStickCount + 1; //设置K线右侧开始的位置
                 bSilent = false;
@@ -753,13 +754,14 @@ namespace Kline
         protected override void OnMouseMove(MouseEventArgs e)
         {
             // A pointer outside the candle image leaves currentIndex unchanged; otherwise it
-            // becomes the slot under the pointer and each pane gets the event.
+            // becomes the list index of the bar under the pointer, its slot plus RightStartIndex,
+            // and each pane gets the event.
             int index = GetIndexByXIndex(e);
             if (index == -1)
             {
                 return;
             }
-            currentIndex = index;
+            currentIndex = index + this.graphParam.RightStartIndex;
             this.candleStickGraph.MyMouseMove(e);
             if (bShowVolumnBar)
             {

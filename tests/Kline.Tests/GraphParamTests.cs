@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Kline;
 using Xunit;
@@ -30,9 +31,14 @@ namespace Kline.Tests
             Assert.True(File.Exists(SettingsPath));
             Assert.Equal(4, new GraphParam().SingleBarWidth);
 
+            // A view binding Offset (RightStartIndex steps) must hear of every change of the step.
+            List<string> changed = new List<string>();
+            param.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             param.SingleBarWidth = 9;
+            param.Gap = 2;
             param.ModifyBarWidth();
 
+            Assert.Equal(2, changed.FindAll(name => name == "Offset").Count);
             Assert.Equal(9, new GraphParam().SingleBarWidth);
         }
 
