@@ -75,7 +75,7 @@ namespace Kline
         }
 
         /// <summary>
-        /// Comparison that sorts by Total descending; RefresVolumnBar reads element 0 as the
+        /// Comparison that sorts by Total descending; RefreshVolumnBar reads element 0 as the
         /// tallest volume bar of the window.
         /// </summary>
         public static int CompareByVolumn(Kline.DataStruct.StockData d1, Kline.DataStruct.StockData d2)
@@ -97,7 +97,7 @@ namespace Kline
 
         /// <summary>
         /// Comparison that sorts by PostionCnt descending, so the first element is the largest
-        /// position count and the last is the smallest; RefresVolumnBar reads both ends.
+        /// position count and the last is the smallest; RefreshVolumnBar reads both ends.
         /// </summary>
         public static int CompareByPosition(Kline.DataStruct.StockData d1, Kline.DataStruct.StockData d2)
         {
@@ -253,7 +253,7 @@ namespace Kline
 
         /// <summary>
         /// Writes the scale labels from the fields set by the last redraw, so it must run after
-        /// RefreshCandleStick or RefresVolumnBar to show current values. The volume branch replaces
+        /// RefreshCandleStick or RefreshVolumnBar to show current values. The volume branch replaces
         /// the left labels with whole-number volumes, fills the right-hand position labels and
         /// returns early; the price branch shows the tick labels and buttons instead.
         /// </summary>
@@ -614,7 +614,7 @@ namespace Kline
         /// <summary>
         /// Moves the crosshair to the mouse, clamped to the span of visible bars and the image
         /// height, then shows the value at the crosshair height and refreshes the time label and
-        /// both info areas. As an example, with an image width of 600, BarTotalWdith 8,
+        /// both info areas. As an example, with an image width of 600, BarTotalWidth 8,
         /// SingleBarWidth 6 and a candle count of 75, x is clamped between 600 - 74 * 8 - 6 = 2 and
         /// 600 - 4 + 2 = 598.
         /// </summary>
@@ -623,14 +623,14 @@ namespace Kline
             System.Windows.Point mousePos = e.MouseDevice.GetPosition(realCandleImage);
 
 
-            double maxX = realCandleImage.ActualWidth - Param.BarTotalWdith / 2.0 + 2.0;
+            double maxX = realCandleImage.ActualWidth - Param.BarTotalWidth / 2.0 + 2.0;
             double maxY = realCandleImage.ActualHeight;
             double minY = 0;
 
             int maxCandleCount = Param.GetMaxCandleCount(realCandleImage.ActualWidth);
             // The left edge of the oldest visible bar, found by stepping candleCount - 1 bar
             // pitches back from the right edge and then one bar width more.
-            double minX = realCandleImage.ActualWidth - (maxCandleCount - 1) * Param.BarTotalWdith - Param.SingleBarWidth;
+            double minX = realCandleImage.ActualWidth - (maxCandleCount - 1) * Param.BarTotalWidth - Param.SingleBarWidth;
 
             if (mousePos.X >= maxX)
             {
@@ -736,7 +736,7 @@ namespace Kline
 
             // The holder positions its date label from the crosshair x, so this call must follow
             // the clamping above.
-            holder.RefleshTimeLabel(verAxisLine.X1);
+            holder.RefreshTimeLabel(verAxisLine.X1);
 
             RefreshLeftInfoArea();
             RefreshRightInfoArea();
@@ -752,7 +752,7 @@ namespace Kline
         public void RefreshCurrentIndex(bool needRefreshRightArea)
         {
             int mCi = CurrentIndex;
-            double newX1 = realCandleImage.ActualWidth - (mCi - Param.RightStartIndex) * Param.BarTotalWdith;
+            double newX1 = realCandleImage.ActualWidth - (mCi - Param.RightStartIndex) * Param.BarTotalWidth;
             newX1 -= Param.SingleBarWidth / 2;
             verAxisLine.X1 = newX1;
             verAxisLine.X2 = newX1;
@@ -768,7 +768,7 @@ namespace Kline
                 RefreshGraph();
             }
             
-            holder.RefleshTimeLabel(verAxisLine.X1);
+            holder.RefreshTimeLabel(verAxisLine.X1);
         }
         #region drawing candle stick graph
         /// <summary>
@@ -897,10 +897,10 @@ namespace Kline
                             writeableBitmap.DrawLine(0, (int)height2, (int)realCandleGrid.ActualWidth, (int)height2, gray);
                             // For each i from 1 up to the window length minus one, compares
                             // records i and i - 1 of the visible window by year, then by month, and on
-                            // a change draws a full-height gray line at width - i * BarTotalWdith.
+                            // a change draws a full-height gray line at width - i * BarTotalWidth.
                             for (int i = 1; i < toSortList.Count; i++)
                             {
-                                double pWidth = Param.BarTotalWdith;
+                                double pWidth = Param.BarTotalWidth;
 
                                 if (toSortList.Count > 1)
                                 {
@@ -981,8 +981,8 @@ namespace Kline
             double xxx = horMaxHeight / (max - min);
 
             // Slot 0 starts SingleBarWidth + 1 px left of the right edge, and each further slot
-            // moves one BarTotalWdith to the left.
-            double widthStart = realCandleImage.ActualWidth - Param.BarTotalWdith * index - Param.SingleBarWidth - 1;
+            // moves one BarTotalWidth to the left.
+            double widthStart = realCandleImage.ActualWidth - Param.BarTotalWidth * index - Param.SingleBarWidth - 1;
             double widthEnd = widthStart + Param.SingleBarWidth;
 
             // Y of the high (top of the upper wick) and of the low (bottom of the lower wick),
@@ -1066,7 +1066,7 @@ namespace Kline
             }
             else if (graphType == GraphCP.GRAPH_TYPE.VOLUMN)
             {
-                RefresVolumnBar();
+                RefreshVolumnBar();
             }
 
         }
@@ -1079,7 +1079,7 @@ namespace Kline
         /// separators, the bars and a red position line, and refreshes both info areas. Guard
         /// returns match RefreshCandleStick.
         /// </summary>
-        void RefresVolumnBar()
+        void RefreshVolumnBar()
         {
             if (writeableBitmap == null)
             {
@@ -1128,7 +1128,7 @@ namespace Kline
             minV = 0;
             // For example, a tallest bar of 5000 gives a middle label of 2500.
             middleV = (maxV+minV)/2;
-            double PositongapHeigth = double.NaN;
+            double positionStep = double.NaN;
             List<DataStruct.StockData> dataList3 = new List<DataStruct.StockData>();
             dataList3.Clear();
             dataList3.AddRange(toSortList);
@@ -1142,13 +1142,13 @@ namespace Kline
             // so every position point lies on the bottom row.
             if (maxP==0 || maxP==minP)
             {
-                PositongapHeigth = 0;
+                positionStep = 0;
             }
             else
             {
                  // Pixels per position unit; maxP 1200, minP 1000 and a height of 201 give 200 /
                  // 200 = 1 px per contract.
-                 PositongapHeigth = (realCandleGrid.ActualHeight - 1) / (maxP - minP);
+                 positionStep = (realCandleGrid.ActualHeight - 1) / (maxP - minP);
             }
            
             middleP = (maxP + minP) / 2;
@@ -1191,7 +1191,7 @@ namespace Kline
                         // running to the full grid height.
                         for (int i = 1; i < toSortList.Count; i++)
                         {
-                            double pWidth = Param.BarTotalWdith;
+                            double pWidth = Param.BarTotalWidth;
                           
 
                             if (toSortList.Count > 1)
@@ -1226,10 +1226,10 @@ namespace Kline
                                     System.Windows.Point newPoints = new System.Windows.Point();
 
 
-                                    newPoints.X = realCandleImage.ActualWidth - Param.BarTotalWdith * (i - rightStartIndex) - Param.SingleBarWidth - 1;
+                                    newPoints.X = realCandleImage.ActualWidth - Param.BarTotalWidth * (i - rightStartIndex) - Param.SingleBarWidth - 1;
                                     // The point's Y rises from one pixel above the bottom in
                                     // proportion to the count's distance above minP.
-                                    newPoints.Y = realCandleGrid.ActualHeight - (candle.PostionCnt-minP)*PositongapHeigth - 1;
+                                    newPoints.Y = realCandleGrid.ActualHeight - (candle.PostionCnt-minP)*positionStep - 1;
 
                                     // The point for record 0 is marked with a small circle; every
                                     // later point is joined to the previous one by a red DDA line.
@@ -1278,7 +1278,7 @@ namespace Kline
 
             double value = xxx * (d.Total - minV);
 
-            double widthStart = realCandleImage.ActualWidth - Param.BarTotalWdith * index - Param.SingleBarWidth - 1;
+            double widthStart = realCandleImage.ActualWidth - Param.BarTotalWidth * index - Param.SingleBarWidth - 1;
             double widthEnd = widthStart + Param.SingleBarWidth;
 
             double topLeftY = realCandleImage.ActualHeight - value;

@@ -1,9 +1,9 @@
 /*
  * Holds the candle layout numbers the chart draws with and keeps the candle body width in an XML
- * settings file. Gap and SingleBarWidth add up to BarTotalWdith, the horizontal step per candle.
+ * settings file. Gap and SingleBarWidth add up to BarTotalWidth, the horizontal step per candle.
  * That step sets how many candles fit in a width and how far the drawing shifts for
  * RightStartIndex. The setters also raise PropertyChanged for the derived properties, so bindings
- * to Offset and BarTotalWdith follow. The constructor applies defaults and then calls
+ * to Offset and BarTotalWidth follow. The constructor applies defaults and then calls
  * LoadBarWidth, while ModifyBarWidth writes the current width back.
  */
 using System;
@@ -45,23 +45,23 @@ namespace Kline
 
         private double gap;
         /// <summary>
-        /// Space between candles; changing it also notifies BarTotalWdith and Offset.
+        /// Space between candles; changing it also notifies BarTotalWidth and Offset.
         /// </summary>
         public double Gap
         {
             get { return gap; }
-            set { gap = value; OnPropertyChanged("Gap"); OnPropertyChanged("BarTotalWdith"); OnPropertyChanged("Offset"); }
+            set { gap = value; OnPropertyChanged("Gap"); OnPropertyChanged("BarTotalWidth"); OnPropertyChanged("Offset"); }
         }
 
         private double singleBarWidth;
         /// <summary>
         /// Candle body width, read from the settings file at construction; changing it also
-        /// notifies BarTotalWdith and Offset.
+        /// notifies BarTotalWidth and Offset.
         /// </summary>
         public double SingleBarWidth
         {
             get { return singleBarWidth; }
-            set { singleBarWidth = value; OnPropertyChanged("SingleBarWidth"); OnPropertyChanged("BarTotalWdith"); OnPropertyChanged("Offset"); }
+            set { singleBarWidth = value; OnPropertyChanged("SingleBarWidth"); OnPropertyChanged("BarTotalWidth"); OnPropertyChanged("Offset"); }
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Kline
         {
             get
             {
-                Thickness th = new Thickness(rightStartIndex * BarTotalWdith, 0, 0, 0);
+                Thickness th = new Thickness(rightStartIndex * BarTotalWidth, 0, 0, 0);
                 return th;
             }
         }
@@ -80,7 +80,7 @@ namespace Kline
         /// <summary>
         /// 蜡烛宽度 = 间距+柱体宽度
         /// </summary>
-        public double BarTotalWdith
+        public double BarTotalWidth
         {
             get
             {

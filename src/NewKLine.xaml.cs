@@ -422,9 +422,9 @@ namespace Kline
                         double rightInfoColWidth = candleStickGraph.GetRightInfoColWidth();
                         // right and left here are the two edges of bar i-1's body, named the other
                         // way round, and middle is its centre. With ActualWidth 800, a right info
-                        // column of 60, BarTotalWdith 8, SingleBarWidth 6 and slot 2, the edges
+                        // column of 60, BarTotalWidth 8, SingleBarWidth 6 and slot 2, the edges
                         // are 800-60-16-6-1 = 717 and 723, so middle is 720.
-                        double right = this.candleStickGraph.ActualWidth - rightInfoColWidth - this.graphParam.BarTotalWdith * index
+                        double right = this.candleStickGraph.ActualWidth - rightInfoColWidth - this.graphParam.BarTotalWidth * index
                             - this.graphParam.SingleBarWidth - 1;
                         double left = right + this.graphParam.SingleBarWidth;
                         double middle = (right + left) / 2;
@@ -632,18 +632,18 @@ namespace Kline
         {
             // Returns the bar slot under the pointer, counted from the right edge of the candle
             // image, or -1 when the pointer is beside the image or above it. With width 800, X 780
-            // and BarTotalWdith 8, (800-780)/8 = 2.5 truncates to slot 2. The slot is
+            // and BarTotalWidth 8, (800-780)/8 = 2.5 truncates to slot 2. The slot is
             // screen-relative and does not add RightStartIndex.
             Point pp = e.MouseDevice.GetPosition(this.candleStickGraph.realCandleImage);
             if (pp.X >= 0 && pp.X < this.candleStickGraph.realCandleImage.ActualWidth && pp.Y >= 0)
             {
-                int index = (int)((this.candleStickGraph.realCandleImage.ActualWidth - pp.X) / this.graphParam.BarTotalWdith);
+                int index = (int)((this.candleStickGraph.realCandleImage.ActualWidth - pp.X) / this.graphParam.BarTotalWidth);
                 return index;
             }
             return -1;
         }
 
-        public void RefleshTimeLabel(double X)
+        public void RefreshTimeLabel(double X)
         {
             // Places the floating date label in the time strip at pointer X, copying the date text
             // the candle pane already shows.
@@ -659,7 +659,7 @@ namespace Kline
             // x at which all bars of the list would begin if drawn edge to edge from the right:
             // with width 900, 50 bars, SingleBarWidth 6 and Gap 2 this is 900-300-98 = 502.
             double rightInfoColWidth = timeGridOuter.ActualWidth - graphParam.SingleBarWidth * kLineDataList.Count - graphParam.Gap * (kLineDataList.Count - 1);
-            int index = (int)((timeGridOuter.ActualWidth - X-200) / this.graphParam.BarTotalWdith);
+            int index = (int)((timeGridOuter.ActualWidth - X-200) / this.graphParam.BarTotalWidth);
            // The label is arranged directly at X in a fixed 68 by 20 box.
            TimeLabel.Arrange(new Rect(X, 0, 68, 20));
             // The label shows only while X is right of that start and inside the strip.
