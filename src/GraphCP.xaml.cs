@@ -751,8 +751,7 @@ namespace Kline
         /// </summary>
         public void RefreshCurrentIndex(bool needRefreshRightArea)
         {
-            int mCi = CurrentIndex;
-            double newX1 = realCandleImage.ActualWidth - (mCi - Param.RightStartIndex) * Param.BarTotalWidth;
+            double newX1 = realCandleImage.ActualWidth - (CurrentIndex - Param.RightStartIndex) * Param.BarTotalWidth;
             newX1 -= Param.SingleBarWidth / 2;
             verAxisLine.X1 = newX1;
             verAxisLine.X2 = newX1;
@@ -824,16 +823,14 @@ namespace Kline
 
             // Separate copies are sorted so toSortList keeps the data order that the drawing loops
             // rely on.
-            List<DataStruct.StockData> dataList2 = new List<DataStruct.StockData>();
-            List<DataStruct.StockData> dataList3 = new List<DataStruct.StockData>();
-            dataList2.Clear();
-            dataList3.Clear();
-            dataList2.AddRange(toSortList);
-            dataList3.AddRange(toSortList);
-            dataList2.Sort(CompareMax);
-            dataList3.Sort(CompareMin);
-            max = dataList2[0].MaxPrice;
-            min = dataList3[0].MinPrice;
+            List<DataStruct.StockData> byMax = new List<DataStruct.StockData>();
+            List<DataStruct.StockData> byMin = new List<DataStruct.StockData>();
+            byMax.AddRange(toSortList);
+            byMin.AddRange(toSortList);
+            byMax.Sort(CompareMax);
+            byMin.Sort(CompareMin);
+            max = byMax[0].MaxPrice;
+            min = byMin[0].MinPrice;
 
             // Splits the range into six equal bands. For example, min 100 and max 112 give per 2,
             // so one 102, two 104, middle 106, three 108 and four 110.
@@ -967,9 +964,9 @@ namespace Kline
         #region drawing candle stick graph
         /// <summary>
         /// Draws one candle in slot index, counted from the right, using the max and min set by
-        /// RefreshCandleStick, which must run first. xxx is pixels per price unit, so for a height
-        /// of 201, max 112 and min 100 it is 200 / 12 ≈ 16.67. With open 104 and close 108 the body
-        /// spans from y ≈ 66.7 to y ≈ 133.3, and the candle is an outlined rising one.
+        /// RefreshCandleStick, which must run first. pixelsPerUnit is pixels per price unit, so for
+        /// a height of 201, max 112 and min 100 it is 200 / 12 ≈ 16.67. With open 104 and close 108
+        /// the body spans from y ≈ 66.7 to y ≈ 133.3, and the candle is an outlined rising one.
         /// </summary>
         void DrawCandleToBitmap(DataStruct.StockData d, int index, WriteableBitmap bitmap)
         {
@@ -978,7 +975,7 @@ namespace Kline
             horMaxHeight = realCandleGrid.ActualHeight - 1;
 
 
-            double xxx = horMaxHeight / (max - min);
+            double pixelsPerUnit = horMaxHeight / (max - min);
 
             // Slot 0 starts SingleBarWidth + 1 px left of the right edge, and each further slot
             // moves one BarTotalWidth to the left.
@@ -987,11 +984,11 @@ namespace Kline
 
             // Y of the high (top of the upper wick) and of the low (bottom of the lower wick),
             // measured down from the top, where y 0 is price max.
-            double candleMaxHeight = (max - d.MaxPrice) * xxx;
-            double candleMinHeight = horMaxHeight - (d.MinPrice - min) * xxx;
+            double candleMaxHeight = (max - d.MaxPrice) * pixelsPerUnit;
+            double candleMinHeight = horMaxHeight - (d.MinPrice - min) * pixelsPerUnit;
 
-            double candleTopHeight = (max - d.Close) * xxx;
-            double candleBottomHeight = (max - d.Open) * xxx;
+            double candleTopHeight = (max - d.Close) * pixelsPerUnit;
+            double candleBottomHeight = (max - d.Open) * pixelsPerUnit;
 
             // The body's top is whichever of open and close is the higher price, that is, the
             // smaller y.
@@ -1000,37 +997,29 @@ namespace Kline
 
             double middle = widthStart + (widthEnd - widthStart) / 2;
 
-            double up = candleMaxHeight;
-            double down = endHeight;
-            double down1 = candleMinHeight;
-            
-
-
-            double left = widthStart;
-            double right = widthEnd; 
             Color border = downColor;
             // A flat window has no price range, so the body's top and bottom are forced to y 0.
             if (max == min)
             {
                 beginHeight = 0;
-                down = 0;
+                endHeight = 0;
             }
             // A falling day (open above close) is a filled body in downColor; any other day,
             // including open equal to close, is an outline in upColor.
             if (d.Open > d.Close)
             {
-                bitmap.FillRectangle((int)left, (int)beginHeight, (int)right, (int)down, downColor);
+                bitmap.FillRectangle((int)widthStart, (int)beginHeight, (int)widthEnd, (int)endHeight, downColor);
                 border = downColor;
             }
             else
             {
-                bitmap.DrawRectangle((int)left, (int)beginHeight, (int)right, (int)down, upColor);
+                bitmap.DrawRectangle((int)widthStart, (int)beginHeight, (int)widthEnd, (int)endHeight, upColor);
                 border = upColor;
             }
             // Wicks are zero-width rectangles at the bar centre: the upper one from the high to
             // the body top, the lower one from the body bottom to the low.
-            bitmap.DrawRectangle((int)middle, (int)up, (int)middle, (int)beginHeight, border);
-            bitmap.DrawRectangle((int)middle, (int)down, (int)middle, (int)down1, border);
+            bitmap.DrawRectangle((int)middle, (int)candleMaxHeight, (int)middle, (int)beginHeight, border);
+            bitmap.DrawRectangle((int)middle, (int)endHeight, (int)middle, (int)candleMinHeight, border);
         }
         #endregion
 
@@ -1119,25 +1108,23 @@ namespace Kline
                 toSortList.Add(candle);
             }
 
-            List<DataStruct.StockData> dataList2 = new List<DataStruct.StockData>();
-            dataList2.Clear();
-            dataList2.AddRange(toSortList);
-            dataList2.Sort(CompareByVolumn);
+            List<DataStruct.StockData> byVolumn = new List<DataStruct.StockData>();
+            byVolumn.AddRange(toSortList);
+            byVolumn.Sort(CompareByVolumn);
 
-            maxV = dataList2[0].Total;
+            maxV = byVolumn[0].Total;
             minV = 0;
             // For example, a tallest bar of 5000 gives a middle label of 2500.
             middleV = (maxV+minV)/2;
             double positionStep = double.NaN;
-            List<DataStruct.StockData> dataList3 = new List<DataStruct.StockData>();
-            dataList3.Clear();
-            dataList3.AddRange(toSortList);
-            dataList3.Sort(CompareByPosition);
+            List<DataStruct.StockData> byPosition = new List<DataStruct.StockData>();
+            byPosition.AddRange(toSortList);
+            byPosition.Sort(CompareByPosition);
 
-            maxP = dataList3[0].PostionCnt;
+            maxP = byPosition[0].PostionCnt;
          
 
-            minP = dataList3[dataList3.Count -1].PostionCnt;
+            minP = byPosition[byPosition.Count -1].PostionCnt;
             // A top position count of 0, or one equal to the lowest, sets the vertical step to 0,
             // so every position point lies on the bottom row.
             if (maxP==0 || maxP==minP)
@@ -1265,7 +1252,7 @@ namespace Kline
         /// <summary>
         /// Draws one volume bar in slot index from the bottom of the image up to a height
         /// proportional to Total. For example, an image height of 200, maxV 5000 and Total 2500
-        /// give xxx 0.04 and a 100 px bar from y 100 to 200. Falling days are filled in downColor
+        /// give pixelsPerUnit 0.04 and a 100 px bar from y 100 to 200. Falling days are filled in downColor
         /// and others are outlined in upColor.
         /// </summary>
         void DrawVolumnBarToBitmap(DataStruct.StockData d, int index, WriteableBitmap bitmap)
@@ -1274,9 +1261,9 @@ namespace Kline
 
             horMaxHeight = realCandleImage.ActualHeight;
 
-            double xxx = horMaxHeight / (maxV - minV);
+            double pixelsPerUnit = horMaxHeight / (maxV - minV);
 
-            double value = xxx * (d.Total - minV);
+            double value = pixelsPerUnit * (d.Total - minV);
 
             double widthStart = realCandleImage.ActualWidth - Param.BarTotalWidth * index - Param.SingleBarWidth - 1;
             double widthEnd = widthStart + Param.SingleBarWidth;
@@ -1284,19 +1271,16 @@ namespace Kline
             double topLeftY = realCandleImage.ActualHeight - value;
             double bottomRightY = realCandleImage.ActualHeight;
 
-            double left = widthStart;
-            double right = widthEnd; 
-       
             Color border = downColor;
             if (d.Open > d.Close)
             {
                 border =downColor;
-                bitmap.FillRectangle((int)left, (int)topLeftY, (int)right, (int)bottomRightY, border);
+                bitmap.FillRectangle((int)widthStart, (int)topLeftY, (int)widthEnd, (int)bottomRightY, border);
             }
             else
             {
                 border =upColor;
-                bitmap.DrawRectangle((int)left, (int)topLeftY, (int)right, (int)bottomRightY, border);
+                bitmap.DrawRectangle((int)widthStart, (int)topLeftY, (int)widthEnd, (int)bottomRightY, border);
             }            
         }
         #endregion
