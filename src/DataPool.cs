@@ -50,19 +50,18 @@ namespace Kline
             lock (lockObject)
             {
                 dataCollectionlist.RemoveAll(k => k.CodeInfo == codeInfo);
-                DateTime thistime;
+                DateTime starttime;
                 DateTime endtime;
 
-                thistime=DateTime.Now;
-                // The range runs from 400 days before now up to now; endtime holds the earlier
-                // bound and is passed as the start.
-                endtime =DateTime.Now.AddDays(-400);
+                endtime=DateTime.Now;
+                // The range runs from 400 days before now up to now.
+                starttime =DateTime.Now.AddDays(-400);
 
                 dataCollection = new DataCollection(klineWnd);
                 klineWnd.RequestSnapShotPlusUpdate(
                new List<CodeInfo>() { codeInfo }
                );
-                dataCollection.GetData(codeInfo, klineWnd, endtime,thistime);
+                dataCollection.GetData(codeInfo, klineWnd, starttime,endtime);
             }
         }
         /// <summary>
@@ -73,13 +72,13 @@ namespace Kline
         /// </summary>
         public void GetSomeTimeData(DataCollection data,DateTime starttime,DateTime endtime)
         {
-            string sendtime = starttime.ToString("yyyyMMdd");
-            string sstarttime = endtime.ToString("yyyyMMdd");
+            string startDay = starttime.ToString("yyyyMMdd");
+            string endDay = endtime.ToString("yyyyMMdd");
             for (int i = 0; i < data.Count; i++)
             {
                 DateTime today = data[i].Time;
                 string strtoday = today.ToString("yyyyMMdd");
-                if (string.Compare(strtoday, sstarttime) == 0)
+                if (string.Compare(strtoday, endDay) == 0)
                 {
                     int j=i;
                     while(j < data.Count)
@@ -87,7 +86,7 @@ namespace Kline
                             
                             dataCollection.Add(data[j]);
                               
-                            if (string.Compare(data[j].Time.ToString("yyyyMMdd"), sendtime) == 0)
+                            if (string.Compare(data[j].Time.ToString("yyyyMMdd"), startDay) == 0)
                             {
                                 return;
                             }
@@ -189,7 +188,7 @@ namespace Kline
             }
             else
             {
-                return (d2.Time).CompareTo(d1.Time);
+                return d2.Time.CompareTo(d1.Time);
             }
         }
 
@@ -202,13 +201,13 @@ namespace Kline
                 bool hascodeinfo=false;
                 Klinedata klinedata=new Klinedata();
                 klinedata.CodeInfo=kLineDataList.codeInfo;
-                Klinedata klinedata1=new Klinedata();
-                 // This finds the series already registered for the packet's code; klinedata1 is
-                 // used below only when one was found.
+                Klinedata foundKlinedata=new Klinedata();
+                 // This finds the series already registered for the packet's code; foundKlinedata
+                 // is used below only when one was found.
                  for(int i=0;i<dataCollectionlist.Count;i++)
                 {
-                    klinedata1=dataCollectionlist[i];
-                    if(klinedata1.CodeInfo==klinedata.CodeInfo)
+                    foundKlinedata=dataCollectionlist[i];
+                    if(foundKlinedata.CodeInfo==klinedata.CodeInfo)
                     {
                         hascodeinfo=true;
                         break;
@@ -233,7 +232,6 @@ namespace Kline
                     if (data.Total == 0)
                     {
                         data.Open = data.Close;
-                        data.Close = data.Close;
                         data.MaxPrice = data.Close;
                         data.MinPrice = data.Close;
                     }
@@ -253,7 +251,7 @@ namespace Kline
                     }
                     else
                     {
-                        klinedata1.Adata.Insert(0, data);
+                        foundKlinedata.Adata.Insert(0, data);
                     }
                 }
                 if (!hascodeinfo)
@@ -274,7 +272,7 @@ namespace Kline
         public void OnReceiveSnapShotOrUpdateCallBack(RealData realData)
         {
             bool hascodeinfo = false;  //这个是内存里面的codeinfo
-            bool exsitedcodeinfo = false;   //这个是从实时数据里面取到的codeinfo
+            bool dayExists = false;   //该品种的序列里已有这一天的K线
             
                 Klinedata klinedata=new Klinedata();
                 klinedata.CodeInfo=realData.codeInfo;
@@ -327,11 +325,11 @@ namespace Kline
                             DateTime drealtime = dataCollectionlist[i].Adata[j].Time;
                             if (string.Compare(drealtime.ToString("yyyyMMdd"), data.Time.ToString("yyyyMMdd")) == 0)
                             {
-                                exsitedcodeinfo = true;
+                                dayExists = true;
                                 break;
                             }
                         }
-                        if (!exsitedcodeinfo)
+                        if (!dayExists)
                         {
                             // A day not yet in the series goes to index 0, the same place where
                             // the loaders put each bar they add.
@@ -357,7 +355,7 @@ namespace Kline
                     dataCollection.Insert(0, data);
                     klinedata.Adata = this.dataCollection;
                     dataCollectionlist.Add(klinedata);
-                    exsitedcodeinfo = false;
+                    dayExists = false;
                 }
                 
                 // Notifies through the series that received the quote, so that collection must
