@@ -252,55 +252,48 @@ namespace Kline
             aklineWnd = klineWnd;
             
             
-            DateTime tendtime = endtime;
-            DateTime tstarttime = starttime;
-            
-            String endyear = tendtime.Year.ToString();
+            String endyear = endtime.Year.ToString();
             String endmonth;
             String endday;
             // Months and days below 10 get a leading zero so each part has two digits; for
             // example, month 3 becomes 03 and day 15 stays 15.
-            if (tendtime.Month < 10)
+            if (endtime.Month < 10)
             {
-                endmonth = "0" + tendtime.Month;
+                endmonth = "0" + endtime.Month;
             }
             else
             {
-                int k = tendtime.Month;
-                endmonth = k.ToString();
+                endmonth = endtime.Month.ToString();
             }
-            if (tendtime.Day < 10)
+            if (endtime.Day < 10)
             {
-                endday = "0" + tendtime.Day;
+                endday = "0" + endtime.Day;
             }
             else
             {
-                int k = tendtime.Day;
-                endday = k.ToString();
+                endday = endtime.Day.ToString();
             }
 
             string snEnd = endyear + endmonth + endday;  //结束时间
             String startmonth;
             String startday;
-            if (tstarttime.Month < 10)
+            if (starttime.Month < 10)
             {
-                startmonth = "0" + tstarttime.Month;
+                startmonth = "0" + starttime.Month;
             }
             else
             {
-                int k = tstarttime.Month;
-                startmonth = k.ToString();
+                startmonth = starttime.Month.ToString();
             }
-            if (tstarttime.Day < 10)
+            if (starttime.Day < 10)
             {
-                startday = "0" + tstarttime.Day;
+                startday = "0" + starttime.Day;
             }
             else
             {
-                int k = tstarttime.Day;
-                startday = k.ToString();
+                startday = starttime.Day.ToString();
             }
-            String snStartTime = tstarttime.Year.ToString() + startmonth + startday; //开始时间
+            String snStartTime = starttime.Year.ToString() + startmonth + startday; //开始时间
 
             // newCodeInfo is passed on but is not stored in CodeInfo here.
             aklineWnd.RequestKLine(newCodeInfo, snStartTime, snEnd);
