@@ -72,8 +72,7 @@ namespace Kline
         {
             get
             {
-                Thickness th = new Thickness(rightStartIndex * BarTotalWidth, 0, 0, 0);
-                return th;
+                return new Thickness(rightStartIndex * BarTotalWidth, 0, 0, 0);
             }
         }
 
@@ -122,13 +121,13 @@ namespace Kline
                 XmlDocument xmlDoc = new XmlDocument();
                 XmlElement configElement = xmlDoc.CreateElement("config");
                 xmlDoc.AppendChild(configElement);
-                //3. 创建一个存储配置项信息的节点
+                //创建一个存储配置项信息的节点
                 XmlElement Kline_Node = xmlDoc.CreateElement("Kline");//key节点  
                 Kline_Node.SetAttribute("value", "4");
                 XmlElement sectionElement = xmlDoc.CreateElement("Kline");
                 configElement.AppendChild(sectionElement);
                 sectionElement.AppendChild(Kline_Node);
-                //四、保存XML文件  
+                //保存XML文件  
                 xmlDoc.Save(xmlFilePath);
             }
             catch (Exception ex)

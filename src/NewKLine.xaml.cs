@@ -102,7 +102,7 @@ namespace Kline
         /// Crosshair toggle state: true means the axis lines are hidden, so the next double-click
         /// shows them.
         /// </summary>
-        bool isvisible = true;
+        bool crosshairHidden = true;
         public NewKLine()
         {
             InitializeComponent();
@@ -385,7 +385,7 @@ namespace Kline
             try
             {
                 //强制清空图表
-                (timeImageWritableBitmap).Clear();
+                timeImageWritableBitmap.Clear();
                 List<StockData> kLineDataList = dataPool.GetData(CurrentCodeInfo);
                 totalCount = kLineDataList.Count;
                 // The visible bars are list indices RightStartIndex up to RightStartIndex +
@@ -420,14 +420,14 @@ namespace Kline
                         // is slot 0.
                         int index = i - 1 - this.graphParam.RightStartIndex;
                         double rightInfoColWidth = candleStickGraph.GetRightInfoColWidth();
-                        // right and left here are the two edges of bar i-1's body, named the other
-                        // way round, and middle is its centre. With ActualWidth 800, a right info
-                        // column of 60, BarTotalWidth 8, SingleBarWidth 6 and slot 2, the edges
-                        // are 800-60-16-6-1 = 717 and 723, so middle is 720.
-                        double right = this.candleStickGraph.ActualWidth - rightInfoColWidth - this.graphParam.BarTotalWidth * index
+                        // left and right are the two edges of bar i-1's body, and middle is its
+                        // centre. With ActualWidth 800, a right info column of 60, BarTotalWidth
+                        // 8, SingleBarWidth 6 and slot 2, the edges are 800-60-16-6-1 = 717 and
+                        // 723, so middle is 720.
+                        double left = this.candleStickGraph.ActualWidth - rightInfoColWidth - this.graphParam.BarTotalWidth * index
                             - this.graphParam.SingleBarWidth - 1;
-                        double left = right + this.graphParam.SingleBarWidth;
-                        double middle = (right + left) / 2;
+                        double right = left + this.graphParam.SingleBarWidth;
+                        double middle = (left + right) / 2;
 
                         // A rectangle whose two x edges are equal draws as a vertical line from y
                         // 0 to 6.
@@ -658,12 +658,12 @@ namespace Kline
             List<StockData> kLineDataList = this.DataPool.GetData(CurrentCodeInfo);
             // x at which all bars of the list would begin if drawn edge to edge from the right:
             // with width 900, 50 bars, SingleBarWidth 6 and Gap 2 this is 900-300-98 = 502.
-            double rightInfoColWidth = timeGridOuter.ActualWidth - graphParam.SingleBarWidth * kLineDataList.Count - graphParam.Gap * (kLineDataList.Count - 1);
+            double barsStartX = timeGridOuter.ActualWidth - graphParam.SingleBarWidth * kLineDataList.Count - graphParam.Gap * (kLineDataList.Count - 1);
             int index = (int)((timeGridOuter.ActualWidth - X-200) / this.graphParam.BarTotalWidth);
            // The label is arranged directly at X in a fixed 68 by 20 box.
            TimeLabel.Arrange(new Rect(X, 0, 68, 20));
             // The label shows only while X is right of that start and inside the strip.
-            if ((X > rightInfoColWidth) && (X < (timeGridOuter.ActualWidth)))
+            if ((X > barsStartX) && (X < (timeGridOuter.ActualWidth)))
             {
                 TimeLabel.Visibility = Visibility.Visible;
             }
@@ -715,8 +715,8 @@ namespace Kline
         private void OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             // Shows or hides the crosshair lines on the candle pane, the volume pane when it is
-            // shown, and every indicator pane together, then flips isvisible.
-            if (isvisible)
+            // shown, and every indicator pane together, then flips crosshairHidden.
+            if (crosshairHidden)
             {
                 candleStickGraph.verAxisLine.Visibility = Visibility.Visible;
                 candleStickGraph.horAxisLine.Visibility = Visibility.Visible;
@@ -730,7 +730,7 @@ namespace Kline
                     otherTechGraphList[i].verAxisLine.Visibility = Visibility.Visible;
                     otherTechGraphList[i].horAxisLine.Visibility = Visibility.Visible;
                 }
-                isvisible = false;
+                crosshairHidden = false;
                 
             }
             else
@@ -747,7 +747,7 @@ namespace Kline
                     otherTechGraphList[i].verAxisLine.Visibility = Visibility.Hidden;
                     otherTechGraphList[i].horAxisLine.Visibility = Visibility.Hidden;
                 }
-                isvisible = true;
+                crosshairHidden = true;
             }
         }
 
@@ -832,8 +832,8 @@ namespace Kline
                 // lookup result is ignored by SetCodeInfo.
                 if (child.Name.ToLower().Equals("codeinfo") && child.HasAttribute("code") && child.HasAttribute("market"))
                 {
-                    string code = child.Attributes["code"].Value.ToString();
-                    string market = child.Attributes["market"].Value.ToString();
+                    string code = child.Attributes["code"].Value;
+                    string market = child.Attributes["market"].Value;
 
                     CodeInfo temp = API.GetCodeInfo(code, (MARKET_TYPE)(Int32.Parse(market)));
                     this.SetCodeInfo(temp);
