@@ -26,7 +26,7 @@ namespace Kline.Tests
         }
 
         [Fact]
-        public void Job11_GetData_LoadsTheCodesRowsNewestFirst_CarryingTheLastSettlementAndClose()
+        public void GetData_LoadsTheCodesRowsNewestFirst_CarryingTheLastSettlementAndClose()
         {
             // The shipped table also holds ru1105 and ru1110, which must not be mixed in.
             DataCollection collection = LoadShippedDatabase("ru1109");

@@ -47,7 +47,7 @@ namespace Kline.Tests
         }
 
         [Fact]
-        public void Job12_GetSomeTimeData_CopiesFromTheEndDayToTheStartDay_AndGetDataReturnsNewestFirst()
+        public void GetSomeTimeData_CopiesFromTheEndDayToTheStartDay_AndGetDataReturnsNewestFirst()
         {
             DataPool pool = NewPool();
 

@@ -24,7 +24,7 @@ namespace Kline.Tests
         }
 
         [Fact]
-        public void Job1And6_MissingFileIsCreatedWithWidth4_AndZoomedWidthIsReadBack()
+        public void BarWidth_MissingFileIsCreatedWithWidth4_AndZoomedWidthIsReadBack()
         {
             GraphParam param = new GraphParam();
             Assert.Equal(4, param.SingleBarWidth);
