@@ -795,8 +795,8 @@ namespace Kline
         public override void Close()
         {
             // Hands the current instrument, in a one-item list, to the base ClearUpdate.
-            List<CodeInfo> hotKeyCodeList = new List<CodeInfo>() { currentCodeInfo};
-            base.ClearUpdate(hotKeyCodeList);
+            List<CodeInfo> codeList = new List<CodeInfo>() { currentCodeInfo};
+            base.ClearUpdate(codeList);
         }
 
         public override void SaveLayout(System.Xml.XmlWriter storeWriter)
